@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Shapes;
 using System.Windows.Media;
 using System.Windows.Input;
+using System.Windows.Media.Effects;
 
 namespace ShapeX
 {
@@ -56,6 +57,10 @@ namespace ShapeX
             else
             {
                 Rahmen.RenderTransform = new SkewTransform(0, 0);
+            }
+            if (EditImage.ShadowImage)
+            {
+                Rahmen.Effect = new DropShadowEffect();
             }
 
             // The shape comes from the shared EditImage flags. If several are set, Hexagon wins
