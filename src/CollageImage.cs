@@ -91,9 +91,9 @@ namespace ShapeX
             {
                 if (this == null) { return; }
                 DataObject dataObject = new DataObject();
-                // The tile itself travels under the FileDrop key. Drop reads it back and casts it
-                // to CollageImage.
-                dataObject.SetData(DataFormats.FileDrop, this);
+                // The tile itself travels under its own type as the key, so files dragged in from
+                // outside never reach the swap in Drop.
+                dataObject.SetData(typeof(CollageImage), this);
 
                 DragDrop.DoDragDrop(this, dataObject, DragDropEffects.Copy | DragDropEffects.Move);
 
@@ -112,9 +112,9 @@ namespace ShapeX
 
             
 
-            if (e.Data.GetDataPresent(DataFormats.FileDrop))
+            if (e.Data.GetDataPresent(typeof(CollageImage)))
             {
-                CollageImage NeuImage = (CollageImage)e.Data.GetData(DataFormats.FileDrop);
+                CollageImage NeuImage = (CollageImage)e.Data.GetData(typeof(CollageImage));
 
                 // This tile's values are saved first. Otherwise both tiles would end up at the
                 // dragged tile's spot.
@@ -139,7 +139,7 @@ namespace ShapeX
 
         void CollageImage_DragEnter(object sender, DragEventArgs e)
         {
-            if (e.Data.GetDataPresent(DataFormats.FileDrop, false))    // Check whether the dragged object is of the correct type for dropping onto this control or not
+            if (e.Data.GetDataPresent(typeof(CollageImage)))    // Check whether the dragged object is of the correct type for dropping onto this control or not
                 e.Effects = DragDropEffects.Move;
         }
 
