@@ -52,6 +52,7 @@ namespace ShapeX
             ImageBrush brush = new ImageBrush(mask); 
             brush.Stretch = Stretch.None;
             brush.ViewboxUnits = BrushMappingMode.Absolute;
+            brush.Viewbox = new Rect(0, 0, mask.Width, mask.Height);
             brush.ViewportUnits = BrushMappingMode.Absolute;
             brush.Viewport = new Rect(0, 0, mask.Width, mask.Height);
             brush.AlignmentX = AlignmentX.Left;
