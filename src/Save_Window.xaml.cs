@@ -135,7 +135,7 @@ namespace ShapeX
         /// </summary>
         private void Save(string path)
         {
-            string Endung                   = System.IO.Path.GetExtension(path);
+            string Endung                   = System.IO.Path.GetExtension(path).ToLower();
             System.IO.FileStream stream     = new System.IO.FileStream(path, System.IO.FileMode.Create);
 
             switch (Endung)
@@ -167,9 +167,9 @@ namespace ShapeX
             Microsoft.Win32.SaveFileDialog dlg  = new Microsoft.Win32.SaveFileDialog();
             dlg.Filter                          = "PNG Image (.png)|*.png|JPG Image (.jpg)|*.jpg";
             dlg.CheckPathExists                 = true;
-            // The name is used as typed, so the extension the user gives decides the format chosen
-            // in Save.
-            dlg.AddExtension                    = false;
+            // A name typed without an extension gets the chosen filter's one; the extension
+            // decides the format chosen in Save.
+            dlg.AddExtension                    = true;
             dlg.FilterIndex                     = 0;
             dlg.ShowDialog();
 
