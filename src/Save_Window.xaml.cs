@@ -116,6 +116,7 @@ namespace ShapeX
             // Re-encoding to PNG and loading with OnLoad reads all pixels into the BitmapImage
             // before the stream is closed below.
             encoder.Save(Stream);
+            Stream.Position                 = 0;
 
             BitmapImage result              = new BitmapImage();
             result.BeginInit();
