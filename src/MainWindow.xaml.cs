@@ -316,7 +316,8 @@ namespace ShapeX
         private void BTN_BORDER_COLOR_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             var color_picker = new System.Windows.Forms.ColorDialog();
-            color_picker.ShowDialog();
+            // A cancelled dialog leaves the border colour as it was.
+            if (color_picker.ShowDialog() != System.Windows.Forms.DialogResult.OK) { return; }
 
             var c_Color = color_picker.Color;
             // Converts the Windows Forms colour to a WPF brush with the same alpha, red, green and
