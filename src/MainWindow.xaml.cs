@@ -274,6 +274,7 @@ namespace ShapeX
                 EditImage.Count_X = (int)Slider_Anzahl.Value;
                 EditImage.Count_Y = (int)Slider_Anzahl.Value;
 
+                if (Select_Mask_Option.AktiveMask == null) { return; }
                 EditImage.Get_Image_Points(Select_Mask_Option.AktiveMask.ImageSource, Image_Grid);
 
                 EditImage.ImageSize = (int)Slider_Anzahl.Value;
@@ -372,6 +373,9 @@ namespace ShapeX
         #region Adding and Loading Images
         private void btn_AddImages_ClipBoard_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            // Pasting needs a mask to compute the image positions.
+            if (Select_Mask_Option.AktiveMask == null) { return; }
+
             // GetImage returns null when the clipboard holds no image.
             var bitmap = Clipboard.GetImage();
 
@@ -391,6 +395,9 @@ namespace ShapeX
 
         private void btn_AddImages_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            // Loading needs a mask to compute the image positions.
+            if (Select_Mask_Option.AktiveMask == null) { return; }
+
             var picker = new OpenFileDialog();
             picker.Filter = "Image Files|*.png;*.jpg";
             picker.Multiselect = true;
@@ -407,9 +414,9 @@ namespace ShapeX
                     Load_New_Images(picker.FileNames, null, LoadFileName);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
         #region ShapeX_Examples
@@ -611,6 +618,8 @@ namespace ShapeX
                 EditImage.Count_Y = EditImage.Anzahl;
                 EditImage.ImageSize = EditImage.Count_X;
 
+                // Without a mask the panel is still set up, but nothing is placed.
+                if (Select_Mask_Option.AktiveMask == null) { return; }
                 EditImage.Get_Image_Points(Select_Mask_Option.AktiveMask.ImageSource, Image_Grid);
 
                 EditImage.Update_All(Image_Grid);
