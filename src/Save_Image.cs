@@ -68,8 +68,15 @@ namespace ShapeX
             FileStream saveFile = new FileStream(path, FileMode.Create);
             BinaryFormatter binaryFormatter = new BinaryFormatter();
 
-            binaryFormatter.Serialize(saveFile, ImageFile);
-            saveFile.Close(); 
+            try
+            {
+                binaryFormatter.Serialize(saveFile, ImageFile);
+            }
+            finally
+            {
+                // Runs even when serialization throws, so the file is always released.
+                saveFile.Close();
+            }
             ImageFile = null;            
         }
 
