@@ -86,7 +86,7 @@ namespace ShapeX
             Save_Image_File ImageFile = new Save_Image_File();
 
             // load the file
-            FileStream readfile = new FileStream(path, FileMode.Open);
+            FileStream readfile = new FileStream(path, FileMode.Open, FileAccess.Read);
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             // Without this binder the formatter would create whatever type the file names. Any
             // type outside AllowedTypes makes Deserialize throw a SerializationException.
