@@ -158,6 +158,7 @@ namespace ShapeX
             using (var memoryStream = new MemoryStream())
             {
                 encoder.Save(memoryStream);
+                memoryStream.Position = 0;
 
                 var bitmapImage = new BitmapImage();
                 bitmapImage.BeginInit();
@@ -209,6 +210,7 @@ namespace ShapeX
             PngBitmapEncoder pngBitmap = new PngBitmapEncoder();
             pngBitmap.Frames.Add(BitmapFrame.Create(render));
             pngBitmap.Save(stream);
+            stream.Position = 0;
             BitmapImage shaped = new BitmapImage();
             shaped.BeginInit();
             shaped.CacheOption = BitmapCacheOption.OnLoad;

@@ -50,6 +50,7 @@ namespace ShapeX
             PngBitmapEncoder pngBitmap = new PngBitmapEncoder();
             pngBitmap.Frames.Add(BitmapFrame.Create(render));
             pngBitmap.Save(stream);
+            stream.Position = 0;
             BitmapImage mask = new BitmapImage();
             mask.BeginInit();
             mask.CacheOption = BitmapCacheOption.OnLoad;
@@ -91,6 +92,7 @@ namespace ShapeX
             PngBitmapEncoder pngBitmap = new PngBitmapEncoder();
             pngBitmap.Frames.Add(BitmapFrame.Create(mask));
             pngBitmap.Save(stream);
+            stream.Position = 0;
             BitmapImage Scale = new BitmapImage();
 
             Scale.BeginInit();
@@ -138,6 +140,7 @@ namespace ShapeX
             PngBitmapEncoder pngBitmap = new PngBitmapEncoder();
             pngBitmap.Frames.Add(BitmapFrame.Create(render));
             pngBitmap.Save(stream);
+            stream.Position = 0;
             BitmapImage SourceMask = new BitmapImage();
             SourceMask.BeginInit();
             SourceMask.CacheOption = BitmapCacheOption.OnLoad;

@@ -208,6 +208,7 @@ namespace ShapeX
                 using (var memoryStream = new MemoryStream())
                 {
                     encoder.Save(memoryStream);
+                    memoryStream.Position = 0;
 
                     var bitmapImage = new BitmapImage();
                     bitmapImage.BeginInit();
